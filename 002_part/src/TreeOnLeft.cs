@@ -1,0 +1,19 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TreeOnLeft : MonoBehaviour
+{
+    /// <summary>
+    /// Static, so every TreeOnLeft instance shares this flag, and the first Stage exit clears it
+    /// even if another Stage collider remains inside.
+    /// </summary>
+    public static bool cz = false;
+    public void  OnTriggerStay ( Collider other   ){
+        if (other.gameObject.tag == "Stage")
+            cz = true;
+    }
+    public void  OnTriggerExit ( Collider other   ){
+        if (other.gameObject.tag == "Stage")
+            cz = false;
+    }
+}
