@@ -4,7 +4,7 @@ public class EightFinishLeft : MonoBehaviour {
 	/// <summary>
 	/// Latches true once a Stage-tagged collider leaves; never reset here.
 	/// </summary>
-	public static bool p;
+	public static bool BeamTripped;
 	
 	void OnTriggerStay (Collider other){
 		
@@ -12,6 +12,6 @@ public class EightFinishLeft : MonoBehaviour {
 	
 	void OnTriggerExit(Collider other) {
 		if(other.gameObject.tag == "Stage")
-			p = true;
+			BeamTripped = true;
 	}
 }

@@ -272,6 +272,25 @@ public partial class GarageScript:MonoBehaviour
 		yield break;
 	}
 
+	/// <summary>
+	/// Shows the car loaded into MemoryJS on Base, in place of the one built before.
+	/// </summary>
+	public virtual void BuildCar()
+	{
+		Destroy(Body);
+		Destroy(Hood);
+		Destroy(Wing);
+		Body = Instantiate(Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "Body"), Base.transform.position, Base.transform.rotation) as GameObject;
+		Body.transform.parent = Base.transform;
+		Hood = Instantiate(Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "Hood" + MemoryJS.HoodIndex), Base.transform.position, Base.transform.rotation) as GameObject;
+		Hood.transform.parent = Base.transform;
+		if (MemoryJS.Wing)
+		{
+			Wing = Instantiate(Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "Wing"), Base.transform.position, Base.transform.rotation) as GameObject;
+			Wing.transform.parent = Base.transform;
+		}
+	}
+
 	public virtual bool VerifyEmailAddress(string address)
 	{
 		string[] s = null;

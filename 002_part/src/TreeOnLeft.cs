@@ -7,13 +7,13 @@ public class TreeOnLeft : MonoBehaviour
     /// Static, so every TreeOnLeft instance shares this flag, and the first Stage exit clears it
     /// even if another Stage collider remains inside.
     /// </summary>
-    public static bool cz = false;
+    public static bool ShowTree = false;
     public void  OnTriggerStay ( Collider other   ){
         if (other.gameObject.tag == "Stage")
-            cz = true;
+            ShowTree = true;
     }
     public void  OnTriggerExit ( Collider other   ){
         if (other.gameObject.tag == "Stage")
-            cz = false;
+            ShowTree = false;
     }
 }

@@ -7,13 +7,13 @@ public class TreeOnRight : MonoBehaviour
     /// Static and shared by all TreeOnRight instances; set every physics step while Stage stays,
     /// cleared on any Stage exit.
     /// </summary>
-    public static bool da = false;
+    public static bool ShowTree = false;
     public void  OnTriggerStay ( Collider other   ){
         if (other.gameObject.tag == "Stage")
-            da = true;
+            ShowTree = true;
     }
     public void  OnTriggerExit ( Collider other   ) {
         if (other.gameObject.tag == "Stage")
-            da = false;
+            ShowTree = false;
     }
 }

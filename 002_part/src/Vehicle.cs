@@ -385,7 +385,7 @@ private float TimeChange;
                     BrakeInput = Input.GetKey("space");
                 }
                 // The pre-stage and stage lights follow the beam triggers for this lane.
-                if (PreStageLeft.cr)
+                if (PreStageLeft.BeamTripped)
                 {
                     TreeControl.TreePreStageLeft = true;
                 }
@@ -393,7 +393,7 @@ private float TimeChange;
                 {
                     TreeControl.TreePreStageLeft = false;
                 }
-                if (StageLeft.cx)
+                if (StageLeft.BeamTripped)
                 {
                     TreeControl.TreeStageLeft = true;
                     // Holding throttle and brake together while staged pins the engine at launch
@@ -507,7 +507,7 @@ private float TimeChange;
                 // jitter.
                 velocity.z = Mathf.Lerp(rigidbody.velocity.z, ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).Velocity_In, (Time.deltaTime * 5));
                 rigidbody.velocity = velocity;
-                if ((StageRight.cy))
+                if ((StageRight.BeamTripped))
                 {
                     if (ThrottleInput && BrakeInput)
                     {
@@ -615,7 +615,7 @@ private float TimeChange;
                 BlownEngine = ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).BlownEngineServer;
                 Gear = ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).GearServer;
                 ChuteInput = ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).ChuteServer;
-                if ((StageLeft.cx))
+                if ((StageLeft.BeamTripped))
                 {
                     if (ThrottleInput && BrakeInput)
                     {
@@ -644,7 +644,7 @@ private float TimeChange;
                 Gear4 = MemoryJS.Gear4;
                 Gear5 = MemoryJS.Gear5;
                 Gear6 = MemoryJS.Gear6;
-                if ((PreStageRight.cs))
+                if ((PreStageRight.BeamTripped))
                 {
                     TreeControl.TreePreStageRight = true;
                 }
@@ -652,7 +652,7 @@ private float TimeChange;
                 {
                     TreeControl.TreePreStageRight = false;
                 }
-                if ((StageRight.cy))
+                if ((StageRight.BeamTripped))
                 {
                     TreeControl.TreeStageRight = true;
                     if (ThrottleInput && BrakeInput)
@@ -832,7 +832,7 @@ private float TimeChange;
                     ReverseInput = Input.GetKey(KeyCode.DownArrow);
                     BrakeInput = Input.GetKey("space");
                 }
-                if (PreStageRight.cs)
+                if (PreStageRight.BeamTripped)
                 {
                     TreeControl.TreePreStageRight = true;
                 }
@@ -840,7 +840,7 @@ private float TimeChange;
                 {
                     TreeControl.TreePreStageRight = false;
                 }
-                if (StageRight.cy)
+                if (StageRight.BeamTripped)
                 {
                     TreeControl.TreeStageRight = true;
                     if (ThrottleInput && BrakeInput)
@@ -933,7 +933,7 @@ private float TimeChange;
                 Vector3 velocity = rigidbody.velocity;
                 velocity.z = Mathf.Lerp(rigidbody.velocity.z, ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).Velocity_In, (Time.deltaTime * 5));
                 rigidbody.velocity = velocity;
-                if ((StageLeft.cx))
+                if ((StageLeft.BeamTripped))
                 {
                     if (ThrottleInput && BrakeInput)
                     {
@@ -1030,7 +1030,7 @@ private float TimeChange;
                 BlownEngine = ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).BlownEngineServer;
                 Gear = ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).GearServer;
                 ChuteInput = ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).ChuteServer;
-                if ((StageRight.cy))
+                if ((StageRight.BeamTripped))
                 {
                     if (ThrottleInput && BrakeInput)
                     {
@@ -1059,7 +1059,7 @@ private float TimeChange;
                 Gear4 = MemoryJS.Gear4;
                 Gear5 = MemoryJS.Gear5;
                 Gear6 = MemoryJS.Gear6;
-                if ((PreStageLeft.cr))
+                if ((PreStageLeft.BeamTripped))
                 {
                     TreeControl.TreePreStageLeft = true;
                 }
@@ -1067,7 +1067,7 @@ private float TimeChange;
                 {
                     TreeControl.TreePreStageLeft = false;
                 }
-                if ((StageLeft.cx))
+                if ((StageLeft.BeamTripped))
                 {
                     TreeControl.TreeStageLeft = true;
                     if (ThrottleInput && BrakeInput)
@@ -1558,7 +1558,7 @@ private float TimeChange;
                 if (!(transform.position.x >= 0))
                 {
                     Tachometer.EngineRs = TachometerRPMTemp;
-                    if ((StageRight.cy))
+                    if ((StageRight.BeamTripped))
                     {
                         if (ThrottleInput && BrakeInput)
                         {
@@ -1590,7 +1590,7 @@ private float TimeChange;
                 if (!(transform.position.x <= 0))
                 {
                     Tachometer.EngineRs = TachometerRPMTemp;
-                    if ((StageLeft.cx))
+                    if ((StageLeft.BeamTripped))
                     {
                         if (ThrottleInput && BrakeInput)
                         {
@@ -2089,6 +2089,23 @@ private float TimeChange;
             CarBuilt = true;
             PaintCompetitorCar();
         }
+    }
+
+    /// <summary>
+    /// Paints the body that BuildCar made with the car's colour from MemoryJS.
+    /// </summary>
+    public virtual void PaintCar()
+    {
+        Body.renderer.material.color = new Color(MemoryJS.ColorRed, MemoryJS.ColorGreen, MemoryJS.ColorBlue, 1);
+    }
+
+    /// <summary>
+    /// The competitor's colour sits in its ID where the player's own does: characters 2, 5 and 8,
+    /// three digits each in hundredths.
+    /// </summary>
+    public virtual void PaintCompetitorCar()
+    {
+        BodyCompetitor.renderer.material.color = new Color(UnityBuiltins.parseInt(MemoryJS.CompetitorVehicleID.Substring(2, 3)) / 100f, UnityBuiltins.parseInt(MemoryJS.CompetitorVehicleID.Substring(5, 3)) / 100f, UnityBuiltins.parseInt(MemoryJS.CompetitorVehicleID.Substring(8, 3)) / 100f, 1);
     }
 
 }

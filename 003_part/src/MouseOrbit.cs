@@ -4,6 +4,26 @@ using UnityEngine;
 [Serializable]
 public partial class MouseOrbit : MonoBehaviour
 {
+	public Transform target;
+	public Transform target2;
+	private float xSpeed;
+	private float ySpeed;
+	private int yMinLimit;
+	private int yMaxLimit;
+	private float minDistance;
+	private float maxDistance;
+	private float zoomSpeed;
+	private float defaultDistance;
+	private float lastDistance;
+	private float distanceDamping;
+	private float x;
+	private float y;
+	private object position;
+	private static Vector3 MouseMod;
+	private static float distance;
+	private static int MousePositionX;
+	private static int MousePositionY;
+	private static int targetSelect;
 	public MouseOrbit()
 	{
 		this.xSpeed = 250f;
