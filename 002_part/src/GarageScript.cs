@@ -16,6 +16,7 @@ public partial class GarageScript:MonoBehaviour
 	public string addScoreUrl = "http://game-server.example/Game2D/addscore.php?";
 	public string getScoreUrl = "http://game-server.example/Game2D/getscore.php?";
 	public string highscoreUrl = "http://game-server.example/Game2D/display.php";
+	public string publishToWallUrl = "http://game-server.example/facebook/Game2D/publishtowall.php";
 	private string UserEmail = string.Empty;
 	private string SecurityCode = string.Empty;
 	private string MessageNote = string.Empty;
@@ -68,10 +69,39 @@ public partial class GarageScript:MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// The login screen, shown while SplashOn; the account coroutines report into MessageNote.
+	/// </summary>
+	public virtual void OnGUI()
+	{
+		if (!SplashOn) return;
+		GUI.Label(new Rect(Screen.width / 2 - 150, 200, 300, 30), MessageNote);
+		GUI.Label(new Rect(Screen.width / 2 - 150, 240, 100, 25), "Name");
+		MemoryJS.UserHandle = GUI.TextField(new Rect(Screen.width / 2 - 50, 240, 200, 25), MemoryJS.UserHandle, MaxNameLength);
+		GUI.Label(new Rect(Screen.width / 2 - 150, 270, 100, 25), "Password");
+		SecurityCode = GUI.PasswordField(new Rect(Screen.width / 2 - 50, 270, 200, 25), SecurityCode, "*"[0]);
+		if (!Registration)
+		{
+			if (GUI.Button(new Rect(Screen.width / 2 - 50, 310, 95, 30), "Login"))
+				StartCoroutine(getUserData(MemoryJS.UserHandle, SecurityCode));
+			if (GUI.Button(new Rect(Screen.width / 2 + 55, 310, 95, 30), "Register"))
+				Registration = true;
+		}
+		else
+		{
+			GUI.Label(new Rect(Screen.width / 2 - 150, 300, 100, 25), "E-mail");
+			UserEmail = GUI.TextField(new Rect(Screen.width / 2 - 50, 300, 200, 25), UserEmail);
+			if (GUI.Button(new Rect(Screen.width / 2 - 50, 340, 200, 30), "Create Account")
+			    && MemoryJS.UserHandle.Length >= MinNameLength && MemoryJS.UserHandle.Length <= MaxNameLength
+			    && VerifyEmailAddress(UserEmail))
+				StartCoroutine(addUserData(MemoryJS.UserHandle, UserEmail, SecurityCode));
+		}
+	}
+
 	public virtual IEnumerator PublishToWall()
 	{
 		WWWForm form = new WWWForm();
-		string url = "http://game-server.example/facebook/Game2D/publishtowall.php";
+		string url = publishToWallUrl;
 		form.AddField("description", FacebookDescription);
 		form.AddField("msg", FacebookMessage);
 		form.AddField("imgthumb", FacebookThumb);
@@ -137,14 +167,14 @@ public partial class GarageScript:MonoBehaviour
 			MemoryJS.LetteringIndex = int.Parse(RawData[2].Substring(20, 1));
 			MemoryJS.YOffset = int.Parse(RawData[2].Substring(21, 3)) / 100.0f;
 			MemoryJS.YScale = int.Parse(RawData[2].Substring(24, 3)) / 100.0f;
-			if (!string.IsNullOrEmpty(RawData[2].Substring(27, 1))) MemoryJS.PaintPaid = true;
-			if (!string.IsNullOrEmpty(RawData[2].Substring(28, 1))) MemoryJS.Wing = true;
-			if (!string.IsNullOrEmpty(RawData[2].Substring(29, 1))) MemoryJS.WheelieBars = true;
+			if (RawData[2].Substring(27, 1) == "1") MemoryJS.PaintPaid = true;
+			if (RawData[2].Substring(28, 1) == "1") MemoryJS.Wing = true;
+			if (RawData[2].Substring(29, 1) == "1") MemoryJS.WheelieBars = true;
 			MemoryJS.ChassisIndex = int.Parse(RawData[2].Substring(30, 1));
 			MemoryJS.WheelsIndex = int.Parse(RawData[2].Substring(31, 1));
-			if (!string.IsNullOrEmpty(RawData[2].Substring(32, 1))) MemoryJS.Chute = true;
+			if (RawData[2].Substring(32, 1) == "1") MemoryJS.Chute = true;
 			MemoryJS.HoodIndex = int.Parse(RawData[2].Substring(33, 1));
-			if (!string.IsNullOrEmpty(RawData[2].Substring(34, 1))) MemoryJS.TransBought = true;
+			if (RawData[2].Substring(34, 1) == "1") MemoryJS.TransBought = true;
 			MemoryJS.GearCount = int.Parse(RawData[2].Substring(35, 1));
 			MemoryJS.Gear1 = int.Parse(RawData[2].Substring(36, 3)) / 100.0f;
 			MemoryJS.Gear2 = int.Parse(RawData[2].Substring(39, 3)) / 100.0f;
@@ -165,6 +195,7 @@ public partial class GarageScript:MonoBehaviour
 			MemoryJS.Induction = int.Parse(RawData[2].Substring(70, 1));
 			MemoryJS.Exhaust = int.Parse(RawData[2].Substring(71, 1));
 			MemoryJS.Nitrous = int.Parse(RawData[2].Substring(72, 1));
+			MemoryJS.DynoHorsepower = int.Parse(RawData[2].Substring(73, 3));
 			MemoryJS.DialSetting = int.Parse(RawData[2].Substring(76, 4)) / 100.0f;
 			BuildCar();
 		}

@@ -153,8 +153,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Position and rotation kept relative to the parent, as in Unity; no scale.</summary>
-    public class Transform : Component
+    /// <summary>Position and rotation kept relative to the parent, as in Unity; no scale. Enumerates
+    /// its children.</summary>
+    public class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
@@ -193,6 +194,11 @@ namespace UnityEngine
                 position = worldPosition;
                 rotation = worldRotation;
             }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return children.GetEnumerator();
         }
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
