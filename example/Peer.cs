@@ -42,7 +42,8 @@ public sealed class Peer
         carCamera.GearClient = gear;
         carCamera.ChuteClient = keys.Contains(KeyCode.Q);
         carCamera.Velocity_In = car.rigidbody.velocity.z;
-        carCamera.Position_In = car.transform.position.z;
+        // Where the opponent's own machine has its car by the time this frame's scripts read it.
+        carCamera.Position_In = car.transform.position.z + car.rigidbody.velocity.z * Player.FrameTime;
         string flags = playerLeft
             ? Flag(PreStageRight.BeamTripped) + Flag(StageRight.BeamTripped)
             : Flag(PreStageLeft.BeamTripped) + Flag(StageLeft.BeamTripped);

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>The garage: accounts on the game server, the loaded car and the orbit camera.</summary>
 public class GarageTests : GameTest
 {
-    private const string DriverCar = "01100020020100100100105010011111111425215210008010010045635458565111111116501150";
+    private const string DriverCar = "01100020020100100100105010011111111425215210008010010045635458565111111116501040";
 
     private void Register(string name, string email)
     {
@@ -62,7 +62,7 @@ public class GarageTests : GameTest
         Assert.Equal(DriverCar, MemoryJS.VehicleID);
         Assert.Equal(5000, MemoryJS.Cash);
         Assert.Equal(650, MemoryJS.DynoHorsepower);
-        Assert.Equal(11.5f, MemoryJS.DialSetting);
+        Assert.Equal(10.4f, MemoryJS.DialSetting);
         Assert.True(MemoryJS.Wing && MemoryJS.Chute && MemoryJS.WheelieBars);
         Assert.False(GarageScript.PaidVersion);
         Assert.Equal(new[] { "01Body(Clone)", "01Hood1(Clone)", "01Wing(Clone)" }, Parts("Base"));
