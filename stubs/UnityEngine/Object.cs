@@ -120,8 +120,8 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+        public string tag { get { return gameObject.tag; } }
+        public override string name { get { return gameObject.name; } }
 
         public Component GetComponent(Type type)
         {
@@ -131,8 +131,6 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
         public Camera camera { get { return gameObject.camera; } }
         public Animation animation { get { return gameObject.animation; } }
-        public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
-        public Renderer renderer { get { return gameObject.renderer; } }
     }
 
     public class Behaviour : Component
