@@ -87,6 +87,9 @@ public abstract class GameTest : IDisposable
         return GameObject.Find(objectName).transform.Cast<Transform>().Select(t => t.name).Where(n => n.EndsWith("(Clone)"));
     }
 
+    /// <summary>The race scene's tree.</summary>
+    protected static TreeControl Tree { get { return Script<TreeControl>("Tree"); } }
+
     protected static T Script<T>(string objectName) where T : Component
     {
         return GameObject.Find(objectName).GetComponent<T>();

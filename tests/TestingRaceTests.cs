@@ -5,8 +5,6 @@ using UnityEngine;
 /// tachometer and the chute.</summary>
 public class TestingRaceTests : GameTest
 {
-    private static TreeControl Tree { get { return Script<TreeControl>("Tree"); } }
-
     private GameObject Race(string lane = "Left")
     {
         LogIn("driver", "speed1");

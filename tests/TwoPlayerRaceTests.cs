@@ -4,8 +4,6 @@ using UnityEngine;
 /// peer stand-in plays, and the tree's rules that they rest on.</summary>
 public class TwoPlayerRaceTests : GameTest
 {
-    private static TreeControl Tree { get { return Script<TreeControl>("Tree"); } }
-
     private static CarCamera Network { get { return Script<CarCamera>("Main Camera"); } }
 
     private void RunSample(string file)
