@@ -155,6 +155,12 @@ public class GarageTests : GameTest
         Host.MoveMouse(600, 400);
         player.Frame();
         Assert.True(camera.position.magnitude > distance + 1);
+        Host.MoveMouse(1000, 400);
+        player.Frame();
+        Assert.InRange(camera.position.magnitude, 5, 5.1f);
+        Host.MoveMouse(0, 400);
+        player.Frame();
+        Assert.InRange(camera.position.magnitude, 20, 20.1f);
 
         Host.SetMouseButton(1, false);
         Host.SetMouseButton(2, true);

@@ -190,6 +190,13 @@ public class TestingRaceTests : GameTest
         float speed = Speed(car);
         Run(1);
         Assert.True(Speed(car) < speed - 2, "the throttle is still held but cut");
+
+        Host.SetKey(KeyCode.Space, true);
+        RunUntil(() => Speed(car) < 10, 30);
+        Host.SetKey(KeyCode.Space, false);
+        Run(1);
+        Assert.DoesNotContain("FireBall(Clone)", Parts("Car Left"));
+        Assert.True(Speed(car) > 10, "the fireball is out and not lit again");
     }
 
     [Fact]

@@ -145,6 +145,11 @@ public partial class GarageScript:MonoBehaviour
 		string checkUsername_url = getScoreUrl + "name=" + WWW.EscapeURL(name as string);
 		WWW hs_get = new WWW(checkUsername_url);
 		yield return hs_get;
+		if (!string.IsNullOrEmpty(hs_get.error))
+		{
+			print("There was an error getting the scores: " + hs_get.error);
+			yield break;
+		}
 		var RawData = hs_get.text.Split(","[0]);
 		MemoryJS.RoundTotal = int.Parse(RawData[0]);
 		MemoryJS.RoundWins = int.Parse(RawData[1]);

@@ -1206,9 +1206,9 @@ private float TimeChange;
                 BlownEngine = true;
             }
         }
-        // The fireball is spawned once, because the null check on FireBall stops it from being
-        // recreated every frame. It is parented to the car so that it travels with it.
-        if ((BlownEngine && !(FireBall)))
+        // The fireball is spawned once: FireBall is null only until then, as a destroyed fireball
+        // tests false but is not null. It is parented to the car so that it travels with it.
+        if ((BlownEngine && ReferenceEquals(FireBall, null)))
         {
             FireBall = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("FireBall"), transform.position, transform.rotation));
             FireBall.transform.parent = transform;

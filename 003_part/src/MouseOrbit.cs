@@ -71,9 +71,10 @@ public partial class MouseOrbit : MonoBehaviour
 		{
 			if (Input.GetMouseButton(1))
 			{
-				// Dragging right or up lowers the distance, so the view zooms in. The distance is
-				// not clamped to minDistance or maxDistance here.
+				// Dragging right or up lowers the distance, so the view zooms in, between
+				// minDistance and maxDistance.
 				MouseOrbit.distance += 0.05f * ((float)MouseOrbit.MousePositionX - Input.mousePosition.x) + 0.005f * ((float)MouseOrbit.MousePositionY - Input.mousePosition.y);
+				MouseOrbit.distance = Mathf.Clamp(MouseOrbit.distance, this.minDistance, this.maxDistance);
 			}
 			else
 			{
