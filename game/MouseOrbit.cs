@@ -52,7 +52,7 @@ public partial class MouseOrbit : MonoBehaviour
 		}
 		// Overwrites the angles read above with a fixed starting viewpoint and view offset.
 		this.transform.position = new Vector3(-8.7f, 3.1f, -0.2f);
-		this.transform.rotation = Quaternion.Euler(11.7f, (float)93, (float)0);
+		this.transform.rotation = Quaternion.Euler(11.7f, 93, 0);
 		MouseOrbit.MouseMod = new Vector3(-0.8f, -1.1f, 0f);
 		this.x = 36.75f;
 		this.y = 14.5f;
@@ -73,19 +73,19 @@ public partial class MouseOrbit : MonoBehaviour
 			{
 				// Dragging right or up lowers the distance, so the view zooms in, between
 				// minDistance and maxDistance.
-				MouseOrbit.distance += 0.05f * ((float)MouseOrbit.MousePositionX - Input.mousePosition.x) + 0.005f * ((float)MouseOrbit.MousePositionY - Input.mousePosition.y);
+				MouseOrbit.distance += 0.05f * (MouseOrbit.MousePositionX - Input.mousePosition.x) + 0.005f * (MouseOrbit.MousePositionY - Input.mousePosition.y);
 				MouseOrbit.distance = Mathf.Clamp(MouseOrbit.distance, this.minDistance, this.maxDistance);
 			}
 			else
 			{
 				if (Input.GetMouseButton(2))
 				{
-					MouseOrbit.MouseMod.x = MouseOrbit.MouseMod.x + 0.005f * ((float)MouseOrbit.MousePositionX - Input.mousePosition.x);
-					MouseOrbit.MouseMod.y = MouseOrbit.MouseMod.y + 0.005f * ((float)MouseOrbit.MousePositionY - Input.mousePosition.y);
+					MouseOrbit.MouseMod.x = MouseOrbit.MouseMod.x + 0.005f * (MouseOrbit.MousePositionX - Input.mousePosition.x);
+					MouseOrbit.MouseMod.y = MouseOrbit.MouseMod.y + 0.005f * (MouseOrbit.MousePositionY - Input.mousePosition.y);
 				}
 			}
 		}
-		Quaternion quaternion = Quaternion.Euler(this.y, this.x, (float)0);
+		Quaternion quaternion = Quaternion.Euler(this.y, this.x, 0);
 		if (MouseOrbit.targetSelect == 0)
 		{
 			this.position = ((object)(quaternion * new Vector3(MouseOrbit.MouseMod.x, 0.6f + MouseOrbit.MouseMod.y, -MouseOrbit.distance) + this.target.position));

@@ -76,13 +76,12 @@ public class TreeControl : MonoBehaviour
 
     public virtual void Start()
     {
-        // Clears the flag that makes the win-streak update run once per race (line 1136).
+        // Clears the flag that makes the win-streak update run once per race (in OnGUI).
         MemoryJS.RaceFinished = false;
     }
 
     public virtual void Update()
     {
-        var look = true;
 
         // Full per-race reset. ResetStats is static so other scripts can request it. It also
         // clears the beam flags so splits from the last run are not read again, and rolls new
@@ -151,7 +150,7 @@ public class TreeControl : MonoBehaviour
             TreeCount = 0;
             // Countdown for the second driver to stage. The display clamps to 8, so the first 4 s
             // show 8. When it drops below 0, the server red-lights the lane that has not staged
-            // (line 755).
+            // (in OnGUI).
             TreeCountStart = 12;
             RedLightSent = false;
 
@@ -166,9 +165,9 @@ public class TreeControl : MonoBehaviour
             DialRight = 0;
         }
 
-        // A client in a networked mode asks once for a tree ping while TreePingTime is 0. Line 156
-        // then stores the round trip as the time since CarCamera's ping start.
-        if (MemoryJS.TreeType != "Testing" && TreePingTime == 0 && !((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer && ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).SendDataOK == look)
+        // A client in a networked mode asks once for a tree ping while TreePingTime is 0. The next
+        // check then stores the round trip as the time since CarCamera's ping start.
+        if (MemoryJS.TreeType != "Testing" && TreePingTime == 0 && !((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer && ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).SendDataOK)
             ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).TreePingCheck = true;
         if (TreePingTime == 0 && ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).TreePingCheckTime != 0)
             TreePingTime = Time.time - ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).TreePingCheckTime;
@@ -274,8 +273,8 @@ public class TreeControl : MonoBehaviour
 
             // Only the server measures reaction, and only once (ReactionLeft == 0). The lane must
             // have left the stage beam after its tree passed the first amber (index above 3). The
-            // result is pushed to CarCamera so clients pick it up at line 232.
-            if (!(StageCountLeft <= 0) && !TreeStageLeft && ReactionLeft == 0 && ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look && lightIndexL > 3)
+            // result is pushed to CarCamera so clients pick it up with the server copy above.
+            if (!(StageCountLeft <= 0) && !TreeStageLeft && ReactionLeft == 0 && ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer && lightIndexL > 3)
             {
                 if (ShowRaceRight)
                 {
@@ -299,7 +298,7 @@ public class TreeControl : MonoBehaviour
                     else if (!(ReactionLeft <= 0.1f))
                         ReactionAdjust -= 0.1f;
                     // ReactionAdjust is shared by both lanes and is not reset until ResetStats.
-                    // The same amount is later taken off this lane's quarter-mile ET (line 608),
+                    // The same amount is later taken off this lane's quarter-mile ET (at the QtrFinish beam),
                     // so the reaction plus ET total stays unchanged.
                     ReactionLeft += ReactionAdjust;
                 }
@@ -309,7 +308,7 @@ public class TreeControl : MonoBehaviour
                 }
                 ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).ReactionLeft = ReactionLeft;
             }
-            if (!(StageCountRight <= 0) && !TreeStageRight && ReactionRight == 0 && ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look && lightIndexR > 3)
+            if (!(StageCountRight <= 0) && !TreeStageRight && ReactionRight == 0 && ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer && lightIndexR > 3)
             {
                 if (ShowRaceLeft)
                 {
@@ -349,7 +348,7 @@ public class TreeControl : MonoBehaviour
             // clients read it from StageCountStartLeftServer.
             if (TreeStageLeft && lightIndexL == 0 && !(InBeamsLeftCount <= 0.5f))
             {
-                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look)
+                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer)
                 {
                     StageCountStartLeft = (float)((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime;
                     ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).StageCountStartLeftServer = StageCountStartLeft;
@@ -358,7 +357,7 @@ public class TreeControl : MonoBehaviour
             }
             if (TreeStageRight && lightIndexR == 0 && !(InBeamsRightCount <= 0.5f))
             {
-                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look)
+                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer)
                 {
                     StageCountStartRight = (float)((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime;
                     ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).StageCountStartRightServer = StageCountStartRight;
@@ -372,7 +371,7 @@ public class TreeControl : MonoBehaviour
                 && !(((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime <= StageCountStartRight + 0.5f)
                 && lightIndexL == 1 && lightIndexR == 1 && TreeStageLeft && TreeStageRight)
             {
-                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look)
+                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer)
                 {
                     StageCountLeft = (float)((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime;
                     ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).StageCountLeftServer = StageCountLeft;
@@ -394,7 +393,7 @@ public class TreeControl : MonoBehaviour
             }
             else if (!(((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime <= StageCountStartRight + 0.5f) && lightIndexL == 7 && lightIndexR == 1 && TreeStageRight)
             {
-                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look)
+                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer)
                 {
                     StageCountLeft = (float)((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime;
                     ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).StageCountLeftServer = StageCountLeft;
@@ -411,7 +410,7 @@ public class TreeControl : MonoBehaviour
             }
             else if (!(((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime <= StageCountStartLeft + 0.5f) && lightIndexR == 7 && lightIndexL == 1 && TreeStageLeft)
             {
-                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look)
+                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer)
                 {
                     StageCountLeft = (float)((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime;
                     ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).StageCountLeftServer = StageCountLeft;
@@ -484,7 +483,7 @@ public class TreeControl : MonoBehaviour
                 MPHRight = ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).MPHRight;
             }
 
-            if (!(StageCountLeft <= 0) && !TreeStageLeft && ReactionLeft == 0 && ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look && lightIndexL > 3)
+            if (!(StageCountLeft <= 0) && !TreeStageLeft && ReactionLeft == 0 && ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer && lightIndexL > 3)
             {
                 if (ShowRaceRight)
                 {
@@ -509,7 +508,7 @@ public class TreeControl : MonoBehaviour
                 }
                 ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).ReactionLeft = ReactionLeft;
             }
-            if (!(StageCountRight <= 0) && !TreeStageRight && ReactionRight == 0 && ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look && lightIndexR > 3)
+            if (!(StageCountRight <= 0) && !TreeStageRight && ReactionRight == 0 && ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer && lightIndexR > 3)
             {
                 if (ShowRaceLeft)
                 {
@@ -581,7 +580,7 @@ public class TreeControl : MonoBehaviour
             }
             else if (!(((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime <= StageCountStartRight + 0.5f) && lightIndexL == 7 && lightIndexR == 1 && TreeStageRight)
             {
-                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look)
+                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer)
                 {
                     StageCountLeft = (float)((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime;
                     ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).StageCountLeftServer = StageCountLeft;
@@ -598,7 +597,7 @@ public class TreeControl : MonoBehaviour
             }
             else if (!(((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime <= StageCountStartLeft + 0.5f) && lightIndexR == 7 && lightIndexL == 1 && TreeStageLeft)
             {
-                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look)
+                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer)
                 {
                     StageCountLeft = (float)((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime; //right is probable red light
                     ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).StageCountLeftServer = StageCountLeft;
@@ -644,7 +643,7 @@ public class TreeControl : MonoBehaviour
         // The server times the incremental beams against NetworkTime so both players share one
         // clock. Everyone else, including all testing runs, uses local Time.time in the else
         // branch.
-        if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look && MemoryJS.TreeType != "Testing")
+        if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer && MemoryJS.TreeType != "Testing")
         {
             // Each split is recorded once, the first frame its beam is seen tripped while the
             // value is still 0.
@@ -739,7 +738,7 @@ public class TreeControl : MonoBehaviour
                 ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).MPHRightEight = MPHRightEight;
             }
             // In the non-server branch the quarter-mile ET is taken locally only in testing. In
-            // networked modes clients receive ETLeft/ETRight from the server copy at line 240.
+            // networked modes clients receive ETLeft/ETRight from the server copy at the top of their mode.
             if (MemoryJS.TreeType == "Testing")
             {
                 if (QtrFinishLeft.BeamTripped && ETLeft == 0)
@@ -768,8 +767,7 @@ public class TreeControl : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        var yMod = default(int);
-        var look = true;
+        var yMod = 0;
 
         // The tree and slip styles such as TreeCount, YellowOn and ETFont come from this skin.
         // Without it they fall back to the default skin.
@@ -784,47 +782,47 @@ public class TreeControl : MonoBehaviour
             if (MemoryJS.TreeType == "Testing")
             {
                 // Mode header. Bracket shows both dials to two decimals in place of a title.
-                GUI.TextField(new Rect((float)(Screen.width / 2 + 161), (float)3, (float)(135), (float)(26)), string.Empty, 4);
-                GUI.Label(new Rect((float)(Screen.width / 2 + 156), (float)5, (float)(135), (float)(22)), "T&T", "TreeCount");
+                GUI.TextField(new Rect(Screen.width / 2 + 161, 3, 135, 26), string.Empty, 4);
+                GUI.Label(new Rect(Screen.width / 2 + 156, 5, 135, 22), "T&T", "TreeCount");
             }
             else if (MemoryJS.TreeType == "Bracket")
             {
-                GUI.TextField(new Rect((float)(Screen.width / 2 + 161), (float)3, (float)(135), (float)(26)), string.Empty, 4);
-                GUI.Label(new Rect((float)(Screen.width / 2 + 164), (float)5, (float)(50), (float)(22)), DialLeft.ToString("0.00"), "TreeCount");
-                GUI.Label(new Rect((float)(Screen.width / 2 + 232), (float)5, (float)(50), (float)(22)), DialRight.ToString("0.00"), "TreeCount");
+                GUI.TextField(new Rect(Screen.width / 2 + 161, 3, 135, 26), string.Empty, 4);
+                GUI.Label(new Rect(Screen.width / 2 + 164, 5, 50, 22), DialLeft.ToString("0.00"), "TreeCount");
+                GUI.Label(new Rect(Screen.width / 2 + 232, 5, 50, 22), DialRight.ToString("0.00"), "TreeCount");
             }
             else if (MemoryJS.TreeType == "HeadsUp")
             {
-                GUI.TextField(new Rect((float)(Screen.width / 2 + 161), (float)3, (float)(135), (float)(26)), string.Empty, 4);
-                GUI.Label(new Rect((float)(Screen.width / 2 + 156), (float)5, (float)(135), (float)(22)), "Heads Up", "TreeCount");
+                GUI.TextField(new Rect(Screen.width / 2 + 161, 3, 135, 26), string.Empty, 4);
+                GUI.Label(new Rect(Screen.width / 2 + 156, 5, 135, 22), "Heads Up", "TreeCount");
             }
 
-            GUI.Label(new Rect((float)(Screen.width - 140), (float)(5 + yMod), (float)(135), (float)(300)), string.Empty, "Tree");
+            GUI.Label(new Rect(Screen.width - 140, 5 + yMod, 135, 300), string.Empty, "Tree");
             if (MemoryJS.TreeType == "Testing")
             {
                 if (PreStageLeft.BeamTripped)
                 {
                     prestageIndexL = 1;
-                    GUI.Label(new Rect((float)(Screen.width - 138), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
-                    GUI.Label(new Rect((float)(Screen.width - 112), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 138, 34 + yMod, 25, 25), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 112, 34 + yMod, 25, 25), string.Empty, "YellowOn");
                 }
                 else if (!PreStageLeft.BeamTripped)
                 {
                     prestageIndexL = 0;
-                    GUI.Label(new Rect((float)(Screen.width - 138), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
-                    GUI.Label(new Rect((float)(Screen.width - 112), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 138, 34 + yMod, 25, 25), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 112, 34 + yMod, 25, 25), string.Empty, "LightOff");
                 }
                 if (TreeStageLeft)
                 {
                     stageIndexL = 1;
-                    GUI.Label(new Rect((float)(Screen.width - 138), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
-                    GUI.Label(new Rect((float)(Screen.width - 112), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 138, 94 + yMod, 25, 25), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 112, 94 + yMod, 25, 25), string.Empty, "YellowOn");
                 }
                 else if (!TreeStageLeft)
                 {
                     stageIndexL = 0;
-                    GUI.Label(new Rect((float)(Screen.width - 138), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
-                    GUI.Label(new Rect((float)(Screen.width - 112), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 138, 94 + yMod, 25, 25), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 112, 94 + yMod, 25, 25), string.Empty, "LightOff");
                     // Leaving the stage beam before the ambers drops the lane back to 0, so
                     // restaging has to wait the full 0.5 s again. Once the ambers have started,
                     // the lights are kept.
@@ -837,16 +835,16 @@ public class TreeControl : MonoBehaviour
                 // Countdown text: values above 8 show 8, values below 0 show 0, and anything else
                 // shows the rounded value.
                 if (!(TreeCountStart <= 8))
-                    GUI.Label(new Rect((float)(Screen.width - 95), (float)(31 + yMod), (float)(35), (float)(28)), "8", "TreeCount");
+                    GUI.Label(new Rect(Screen.width - 95, 31 + yMod, 35, 28), "8", "TreeCount");
                 else if (!(TreeCountStart >= 0))
-                    GUI.Label(new Rect((float)(Screen.width - 95), (float)(31 + yMod), (float)(35), (float)(28)), "0", "TreeCount");
+                    GUI.Label(new Rect(Screen.width - 95, 31 + yMod, 35, 28), "0", "TreeCount");
                 else
-                    GUI.Label(new Rect((float)(Screen.width - 95), (float)(31 + yMod), (float)(35), (float)(28)), TreeCountStart.ToString("0"), "TreeCount");
+                    GUI.Label(new Rect(Screen.width - 95, 31 + yMod, 35, 28), TreeCountStart.ToString("0"), "TreeCount");
 
                 // When the countdown expires, the server red-lights the lane that has not reached
                 // the ambers, checking the left lane first. It sends this once, guarded by
                 // RedLightSent, which is cleared only by ResetStats.
-                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer == look && !(TreeCountStart >= 0) && !RedLightSent)
+                if (((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).IsTheServer && !(TreeCountStart >= 0) && !RedLightSent)
                 {
                     if (!TreeStageLeft && lightIndexL < 3)
                         ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).RedLightSide = "Left";
@@ -866,26 +864,26 @@ public class TreeControl : MonoBehaviour
                 if (TreePreStageLeft)
                 {
                     prestageIndexL = 1;
-                    GUI.Label(new Rect((float)(Screen.width - 138), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
-                    GUI.Label(new Rect((float)(Screen.width - 112), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 138, 34 + yMod, 25, 25), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 112, 34 + yMod, 25, 25), string.Empty, "YellowOn");
                 }
                 else if (!TreePreStageLeft)
                 {
                     prestageIndexL = 0;
-                    GUI.Label(new Rect((float)(Screen.width - 138), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
-                    GUI.Label(new Rect((float)(Screen.width - 112), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 138, 34 + yMod, 25, 25), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 112, 34 + yMod, 25, 25), string.Empty, "LightOff");
                 }
                 if (TreeStageLeft)
                 {
                     stageIndexL = 1;
-                    GUI.Label(new Rect((float)(Screen.width - 138), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
-                    GUI.Label(new Rect((float)(Screen.width - 112), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 138, 94 + yMod, 25, 25), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 112, 94 + yMod, 25, 25), string.Empty, "YellowOn");
                 }
                 else if (!TreeStageLeft)
                 {
                     stageIndexL = 0;
-                    GUI.Label(new Rect((float)(Screen.width - 138), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
-                    GUI.Label(new Rect((float)(Screen.width - 112), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 138, 94 + yMod, 25, 25), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 112, 94 + yMod, 25, 25), string.Empty, "LightOff");
                     if (lightIndexL < 3)
                         lightIndexL = 0;
                 }
@@ -894,59 +892,59 @@ public class TreeControl : MonoBehaviour
             // whole column.
             if (lightIndexL == 3)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132, 127 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132, 164 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 201 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
             else if (lightIndexL == 4)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132, 127 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 164 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132, 201 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
             else if (lightIndexL == 5)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132, 127 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 164 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 201 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
             else if (lightIndexL == 6)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOn");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132, 127 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 164 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 201 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 238 + yMod, 32, 32), string.Empty, "GreenOn");
+                GUI.Label(new Rect(Screen.width - 132, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
             else if (lightIndexL == 7)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOn");
+                GUI.Label(new Rect(Screen.width - 132, 127 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 164 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 201 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132, 275 + yMod, 32, 32), string.Empty, "RedOn");
             }
             else if (lightIndexL == 8)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132, 127 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132, 164 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132, 201 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
             else
             {
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132, 127 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 164 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 201 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
         }
 
@@ -1110,7 +1108,7 @@ public class TreeControl : MonoBehaviour
             RightLaneOverUnder += ReactionRight;
 
             // With no breakout, the lower package total wins and the margin is shown to three
-            // decimals. An exact tie goes to right through the else-if at line 1012.
+            // decimals. An exact tie goes to right through the else-if below.
             if (!(LeftLaneOverUnder >= RightLaneOverUnder) && Winner == string.Empty)
             {
                 Winner = "Left";
@@ -1175,7 +1173,7 @@ public class TreeControl : MonoBehaviour
         // the report repeating.
         if (!(ETLeft <= 0) && !(((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime - RaceTimerL >= ETLeft + 5.0f) && ShowRaceLeft && MemoryJS.TreeType != "Testing")
         {
-            GUI.Label(new Rect((float)(Screen.width / 2 - 150), (float)(0), (float)(300), (float)(50)), ETLeft.ToString("0.00") + " @ " + MPHLeft.ToString("0") + " mph", "ETDisplay");
+            GUI.Label(new Rect(Screen.width / 2 - 150, 0, 300, 50), ETLeft.ToString("0.00") + " @ " + MPHLeft.ToString("0") + " mph", "ETDisplay");
             if (!RaceReportedLeft && QtrFinishLeft.BeamTripped)
             {
                 GarageScript.RaceTime = ETLeft;
@@ -1185,7 +1183,7 @@ public class TreeControl : MonoBehaviour
         }
         else if (!(ETLeft <= 0) && !(Time.time - RaceTimerL >= ETLeft + 5.0f) && ShowRaceLeft && MemoryJS.TreeType == "Testing")
         {
-            GUI.Label(new Rect((float)(Screen.width / 2 - 150), (float)(0), (float)(300), (float)(50)), ETLeft.ToString("0.00") + " @ " + MPHLeft.ToString("0") + " mph", "ETDisplay");
+            GUI.Label(new Rect(Screen.width / 2 - 150, 0, 300, 50), ETLeft.ToString("0.00") + " @ " + MPHLeft.ToString("0") + " mph", "ETDisplay");
             if (!RaceReportedLeft && QtrFinishLeft.BeamTripped)
             {
                 GarageScript.RaceTime = ETLeft;
@@ -1195,66 +1193,66 @@ public class TreeControl : MonoBehaviour
         }
         else if (ShowSlip)
         {
-            GUI.Label(new Rect((float)(Screen.width / 2 - 300), (float)(0), (float)(650), (float)(450)), string.Empty, "WindowBackground");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 250), (float)(56), (float)(500), (float)(300)), string.Empty, "WindowForeground");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 250), (float)(53), (float)(500), (float)(39)), "--- ET Time Slip ---", "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 - 300, 0, 650, 450), string.Empty, "WindowBackground");
+            GUI.Label(new Rect(Screen.width / 2 - 250, 56, 500, 300), string.Empty, "WindowForeground");
+            GUI.Label(new Rect(Screen.width / 2 - 250, 53, 500, 39), "--- ET Time Slip ---", "ETFontCenter");
             // Only one side is labelled Bye. If both names are empty, only the left lane becomes
             // Bye.
             if (LeftName == string.Empty)
                 LeftName = "Bye";
             else if (RightName == string.Empty)
                 RightName = "Bye";
-            GUI.Label(new Rect((float)(Screen.width / 2 - 250), (float)(80), (float)(500), (float)(30)), LeftName + " -vs- " + RightName, "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 65), (float)(105), (float)(300), (float)(30)), "     Left Lane    Right Lane", "ETFont");
-            GUI.Label(new Rect((float)(Screen.width / 2 + 21 - 65), (float)(120), (float)(300), (float)(30)), "----------------------------", "ETFont");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)(140), (float)(200), (float)(30)), "Reaction Time", "ETFont");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)(160), (float)(200), (float)(30)), "60 Foot Time", "ETFont");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)(180), (float)(200), (float)(30)), "1/8 Mile ET", "ETFont");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)(200), (float)(200), (float)(30)), "1/8 Mile MPH", "ETFont");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)(220), (float)(200), (float)(30)), "1/4 Mile ET", "ETFont");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)(240), (float)(200), (float)(30)), "1/4 Mile MPH", "ETFont");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)(260), (float)(200), (float)(30)), "Dial In", "ETFont");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)(280), (float)(200), (float)(30)), "(Over/Under)", "ETFont");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 200), (float)(300), (float)(200), (float)(30)), "Round Money", "ETFont");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 220), (float)(142), (float)(200), (float)(30)), ".........", "ETFontRight");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 220), (float)(162), (float)(200), (float)(30)), "..........", "ETFontRight");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 220), (float)(182), (float)(200), (float)(30)), "...........", "ETFontRight");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 220), (float)(202), (float)(200), (float)(30)), "..........", "ETFontRight");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 220), (float)(222), (float)(200), (float)(30)), "...........", "ETFontRight");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 220), (float)(242), (float)(200), (float)(30)), "..........", "ETFontRight");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 220), (float)(262), (float)(200), (float)(30)), "...............", "ETFontRight");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 220), (float)(282), (float)(200), (float)(30)), "..........", "ETFontRight");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 220), (float)(302), (float)(200), (float)(30)), "...........", "ETFontRight");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 89), (float)(140), (float)(200), (float)(30)), ReactionLeft.ToString("0.000"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 89), (float)(160), (float)(200), (float)(30)), SixtyFootLeftTime.ToString("0.00"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 89), (float)(180), (float)(200), (float)(30)), ETLeftEight.ToString("0.00"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 89), (float)(200), (float)(200), (float)(30)), MPHLeftEight.ToString("0"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 89), (float)(220), (float)(200), (float)(30)), ETLeft.ToString("0.00"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 89), (float)(240), (float)(200), (float)(30)), MPHLeft.ToString("0"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 - 250, 80, 500, 30), LeftName + " -vs- " + RightName, "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 - 65, 105, 300, 30), "     Left Lane    Right Lane", "ETFont");
+            GUI.Label(new Rect(Screen.width / 2 + 21 - 65, 120, 300, 30), "----------------------------", "ETFont");
+            GUI.Label(new Rect(Screen.width / 2 - 200, 140, 200, 30), "Reaction Time", "ETFont");
+            GUI.Label(new Rect(Screen.width / 2 - 200, 160, 200, 30), "60 Foot Time", "ETFont");
+            GUI.Label(new Rect(Screen.width / 2 - 200, 180, 200, 30), "1/8 Mile ET", "ETFont");
+            GUI.Label(new Rect(Screen.width / 2 - 200, 200, 200, 30), "1/8 Mile MPH", "ETFont");
+            GUI.Label(new Rect(Screen.width / 2 - 200, 220, 200, 30), "1/4 Mile ET", "ETFont");
+            GUI.Label(new Rect(Screen.width / 2 - 200, 240, 200, 30), "1/4 Mile MPH", "ETFont");
+            GUI.Label(new Rect(Screen.width / 2 - 200, 260, 200, 30), "Dial In", "ETFont");
+            GUI.Label(new Rect(Screen.width / 2 - 200, 280, 200, 30), "(Over/Under)", "ETFont");
+            GUI.Label(new Rect(Screen.width / 2 - 200, 300, 200, 30), "Round Money", "ETFont");
+            GUI.Label(new Rect(Screen.width / 2 - 220, 142, 200, 30), ".........", "ETFontRight");
+            GUI.Label(new Rect(Screen.width / 2 - 220, 162, 200, 30), "..........", "ETFontRight");
+            GUI.Label(new Rect(Screen.width / 2 - 220, 182, 200, 30), "...........", "ETFontRight");
+            GUI.Label(new Rect(Screen.width / 2 - 220, 202, 200, 30), "..........", "ETFontRight");
+            GUI.Label(new Rect(Screen.width / 2 - 220, 222, 200, 30), "...........", "ETFontRight");
+            GUI.Label(new Rect(Screen.width / 2 - 220, 242, 200, 30), "..........", "ETFontRight");
+            GUI.Label(new Rect(Screen.width / 2 - 220, 262, 200, 30), "...............", "ETFontRight");
+            GUI.Label(new Rect(Screen.width / 2 - 220, 282, 200, 30), "..........", "ETFontRight");
+            GUI.Label(new Rect(Screen.width / 2 - 220, 302, 200, 30), "...........", "ETFontRight");
+            GUI.Label(new Rect(Screen.width / 2 - 89, 140, 200, 30), ReactionLeft.ToString("0.000"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 - 89, 160, 200, 30), SixtyFootLeftTime.ToString("0.00"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 - 89, 180, 200, 30), ETLeftEight.ToString("0.00"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 - 89, 200, 200, 30), MPHLeftEight.ToString("0"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 - 89, 220, 200, 30), ETLeft.ToString("0.00"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 - 89, 240, 200, 30), MPHLeft.ToString("0"), "ETFontCenter");
             if (MemoryJS.TreeType == "Bracket")
-                GUI.Label(new Rect((float)(Screen.width / 2 - 89), (float)(260), (float)(200), (float)(30)), DialLeft.ToString("0.00"), "ETFontCenter");
+                GUI.Label(new Rect(Screen.width / 2 - 89, 260, 200, 30), DialLeft.ToString("0.00"), "ETFontCenter");
             else
-                GUI.Label(new Rect((float)(Screen.width / 2 - 89), (float)(260), (float)(200), (float)(30)), "0.000", "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 89), (float)(280), (float)(200), (float)(30)), LeftLaneOverUnder.ToString("0.00"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 - 89), (float)(300), (float)(200), (float)(30)), "$" + RoundMoneyLeft.ToString("0"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 + 20), (float)(140), (float)(200), (float)(30)), ReactionRight.ToString("0.000"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 + 20), (float)(160), (float)(200), (float)(30)), SixtyFootRightTime.ToString("0.00"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 + 20), (float)(180), (float)(200), (float)(30)), ETRightEight.ToString("0.00"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 + 20), (float)(200), (float)(200), (float)(30)), MPHRightEight.ToString("0"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 + 20), (float)(220), (float)(200), (float)(30)), ETRight.ToString("0.00"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 + 20), (float)(240), (float)(200), (float)(30)), MPHRight.ToString("0"), "ETFontCenter");
+                GUI.Label(new Rect(Screen.width / 2 - 89, 260, 200, 30), "0.000", "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 - 89, 280, 200, 30), LeftLaneOverUnder.ToString("0.00"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 - 89, 300, 200, 30), "$" + RoundMoneyLeft.ToString("0"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 + 20, 140, 200, 30), ReactionRight.ToString("0.000"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 + 20, 160, 200, 30), SixtyFootRightTime.ToString("0.00"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 + 20, 180, 200, 30), ETRightEight.ToString("0.00"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 + 20, 200, 200, 30), MPHRightEight.ToString("0"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 + 20, 220, 200, 30), ETRight.ToString("0.00"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 + 20, 240, 200, 30), MPHRight.ToString("0"), "ETFontCenter");
             if (MemoryJS.TreeType == "Bracket")
-                GUI.Label(new Rect((float)(Screen.width / 2 + 20), (float)(260), (float)(200), (float)(30)), DialRight.ToString("0.00"), "ETFontCenter");
+                GUI.Label(new Rect(Screen.width / 2 + 20, 260, 200, 30), DialRight.ToString("0.00"), "ETFontCenter");
             else
-                GUI.Label(new Rect((float)(Screen.width / 2 + 20), (float)(260), (float)(200), (float)(30)), "0.000", "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 + 20), (float)(280), (float)(200), (float)(30)), RightLaneOverUnder.ToString("0.00"), "ETFontCenter");
-            GUI.Label(new Rect((float)(Screen.width / 2 + 20), (float)(300), (float)(200), (float)(30)), "$" + RoundMoneyRight.ToString("0"), "ETFontCenter");
+                GUI.Label(new Rect(Screen.width / 2 + 20, 260, 200, 30), "0.000", "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 + 20, 280, 200, 30), RightLaneOverUnder.ToString("0.00"), "ETFontCenter");
+            GUI.Label(new Rect(Screen.width / 2 + 20, 300, 200, 30), "$" + RoundMoneyRight.ToString("0"), "ETFontCenter");
             if (Winner == "Left")
-                GUI.Label(new Rect((float)(Screen.width / 2 - 35), (float)(325), (float)(200), (float)(30)), WinnerText, "ETFontCenter");
+                GUI.Label(new Rect(Screen.width / 2 - 35, 325, 200, 30), WinnerText, "ETFontCenter");
             else if (Winner == "Right")
-                GUI.Label(new Rect((float)(Screen.width / 2 - 35), (float)(325), (float)(200), (float)(30)), WinnerText, "ETFontCenter");
+                GUI.Label(new Rect(Screen.width / 2 - 35, 325, 200, 30), WinnerText, "ETFontCenter");
             // The close button only hides the slip. Stats stay until ResetStats.
-            if (GUI.Button(new Rect((float)(Screen.width / 2 + 216 + 15), (float)(37), (float)(36), (float)(36)), string.Empty, "XBox"))
+            if (GUI.Button(new Rect(Screen.width / 2 + 216 + 15, 37, 36, 36), string.Empty, "XBox"))
                 ShowSlip = false;
             // The win streak changes once per networked race, guarded by RaceFinished. A local win
             // adds 1, and anything else, including a loss or a slip shown before a winner exists,
@@ -1287,27 +1285,27 @@ public class TreeControl : MonoBehaviour
                 if (PreStageRight.BeamTripped)
                 {
                     prestageIndexR = 1;
-                    GUI.Label(new Rect((float)(Screen.width - 138 + xMod), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
-                    GUI.Label(new Rect((float)(Screen.width - 112 + xMod), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 138 + xMod, 34 + yMod, 25, 25), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 112 + xMod, 34 + yMod, 25, 25), string.Empty, "YellowOn");
                 }
                 else if (!PreStageRight.BeamTripped)
                 {
                     prestageIndexR = 0;
-                    GUI.Label(new Rect((float)(Screen.width - 138 + xMod), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
-                    GUI.Label(new Rect((float)(Screen.width - 112 + xMod), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 138 + xMod, 34 + yMod, 25, 25), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 112 + xMod, 34 + yMod, 25, 25), string.Empty, "LightOff");
                 }
 
                 if (TreeStageRight)
                 {
                     stageIndexR = 1;
-                    GUI.Label(new Rect((float)(Screen.width - 138 + xMod), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
-                    GUI.Label(new Rect((float)(Screen.width - 112 + xMod), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 138 + xMod, 94 + yMod, 25, 25), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 112 + xMod, 94 + yMod, 25, 25), string.Empty, "YellowOn");
                 }
                 else if (!TreeStageRight)
                 {
                     stageIndexR = 0;
-                    GUI.Label(new Rect((float)(Screen.width - 138 + xMod), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
-                    GUI.Label(new Rect((float)(Screen.width - 112 + xMod), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 138 + xMod, 94 + yMod, 25, 25), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 112 + xMod, 94 + yMod, 25, 25), string.Empty, "LightOff");
                     if (lightIndexR < 3)
                         lightIndexR = 0;
                 }
@@ -1317,26 +1315,26 @@ public class TreeControl : MonoBehaviour
                 if (TreePreStageRight)
                 {
                     prestageIndexR = 1;
-                    GUI.Label(new Rect((float)(Screen.width - 138 + xMod), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
-                    GUI.Label(new Rect((float)(Screen.width - 112 + xMod), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 138 + xMod, 34 + yMod, 25, 25), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 112 + xMod, 34 + yMod, 25, 25), string.Empty, "YellowOn");
                 }
                 else if (!TreePreStageRight)
                 {
                     prestageIndexR = 0;
-                    GUI.Label(new Rect((float)(Screen.width - 138 + xMod), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
-                    GUI.Label(new Rect((float)(Screen.width - 112 + xMod), (float)(34 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 138 + xMod, 34 + yMod, 25, 25), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 112 + xMod, 34 + yMod, 25, 25), string.Empty, "LightOff");
                 }
                 if (TreeStageRight)
                 {
                     stageIndexR = 1;
-                    GUI.Label(new Rect((float)(Screen.width - 138 + xMod), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
-                    GUI.Label(new Rect((float)(Screen.width - 112 + xMod), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 138 + xMod, 94 + yMod, 25, 25), string.Empty, "YellowOn");
+                    GUI.Label(new Rect(Screen.width - 112 + xMod, 94 + yMod, 25, 25), string.Empty, "YellowOn");
                 }
                 else if (!TreeStageRight)
                 {
                     stageIndexR = 0;
-                    GUI.Label(new Rect((float)(Screen.width - 138 + xMod), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
-                    GUI.Label(new Rect((float)(Screen.width - 112 + xMod), (float)(94 + yMod), (float)(25), (float)(25)), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 138 + xMod, 94 + yMod, 25, 25), string.Empty, "LightOff");
+                    GUI.Label(new Rect(Screen.width - 112 + xMod, 94 + yMod, 25, 25), string.Empty, "LightOff");
                     if (lightIndexR < 3)
                         lightIndexR = 0;
                 }
@@ -1345,65 +1343,65 @@ public class TreeControl : MonoBehaviour
             // red, 8 all ambers together, and any other value all off.
             if (lightIndexR == 3)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 127 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 164 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 201 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
             else if (lightIndexR == 4)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 127 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 164 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 201 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
             else if (lightIndexR == 5)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 127 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 164 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 201 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
             else if (lightIndexR == 6)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOn");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 127 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 164 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 201 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 238 + yMod, 32, 32), string.Empty, "GreenOn");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
             else if (lightIndexR == 7)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOn");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 127 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 164 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 201 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 275 + yMod, 32, 32), string.Empty, "RedOn");
             }
             else if (lightIndexR == 8)
             {
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOn");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 127 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 164 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 201 + yMod, 32, 32), string.Empty, "YellowOn");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
             else
             {
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(127 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(164 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(201 + yMod), (float)(32), (float)(32)), string.Empty, "YellowOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(238 + yMod), (float)(32), (float)(32)), string.Empty, "GreenOff");
-                GUI.Label(new Rect((float)(Screen.width - 132 + xMod2), (float)(275 + yMod), (float)(32), (float)(32)), string.Empty, "RedOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 127 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 164 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 201 + yMod, 32, 32), string.Empty, "YellowOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 238 + yMod, 32, 32), string.Empty, "GreenOff");
+                GUI.Label(new Rect(Screen.width - 132 + xMod2, 275 + yMod, 32, 32), string.Empty, "RedOff");
             }
         }
         // Right-lane version of the ET banner and single race report.
         if (!(ETRight <= 0) && !(((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).NetworkTime - RaceTimerR >= ETRight + 5.0f) && ShowRaceRight && MemoryJS.TreeType != "Testing")
         {
-            GUI.Label(new Rect((float)(Screen.width / 2 - 150), (float)(0), (float)(300), (float)(50)), ETRight.ToString("0.00") + " @ " + MPHRight.ToString("0") + " mph", "ETDisplay");
+            GUI.Label(new Rect(Screen.width / 2 - 150, 0, 300, 50), ETRight.ToString("0.00") + " @ " + MPHRight.ToString("0") + " mph", "ETDisplay");
             if (!RaceReportedRight && QtrFinishRight.BeamTripped)
             {
                 GarageScript.RaceTime = ETRight;
@@ -1413,7 +1411,7 @@ public class TreeControl : MonoBehaviour
         }
         else if (!(ETRight <= 0) && !(Time.time - RaceTimerR >= ETRight + 5.0f) && ShowRaceRight && MemoryJS.TreeType == "Testing")
         {
-            GUI.Label(new Rect((float)(Screen.width / 2 - 150), (float)(0), (float)(300), (float)(50)), ETRight.ToString("0.00") + " @ " + MPHRight.ToString("0") + " mph", "ETDisplay");
+            GUI.Label(new Rect(Screen.width / 2 - 150, 0, 300, 50), ETRight.ToString("0.00") + " @ " + MPHRight.ToString("0") + " mph", "ETDisplay");
             if (!RaceReportedRight && QtrFinishRight.BeamTripped)
             {
                 GarageScript.RaceTime = ETRight;

@@ -1897,7 +1897,7 @@ private float TimeChange;
                 // squared divided by 5.
                 if (!(rigidbody.velocity.magnitude >= 1360) && !(TransBrakeOn))
                 {
-                    rigidbody.AddForceAtPosition(-transform.forward * (float)120000 * grip * GearRatio * RearGear * throttle * (float)DynoHPMax / (float)1000, forcePosition);
+                    rigidbody.AddForceAtPosition(-transform.forward * 120000 * grip * GearRatio * RearGear * throttle * DynoHPMax / 1000, forcePosition);
                     rigidbody.AddForceAtPosition(transform.forward * rigidbody.velocity.magnitude * rigidbody.velocity.magnitude / 5f, forcePosition);
                 }
             }
@@ -1908,7 +1908,7 @@ private float TimeChange;
             else if (!(Vector3.Dot(rigidbody.velocity, transform.forward) <= 0) && !(reverseTime <= 1f) && !(rigidbody.velocity.magnitude >= 30) && !(TransBrakeOn))
             {
                 reverseTime += Time.deltaTime;
-                rigidbody.AddForceAtPosition(-transform.forward * (float)55000 * throttle, forcePosition);
+                rigidbody.AddForceAtPosition(-transform.forward * 55000 * throttle, forcePosition);
             }
             else if (!(Vector3.Dot(rigidbody.velocity, transform.forward) >= 0) && (!(TransBrakeOn)))
             {
@@ -1917,7 +1917,7 @@ private float TimeChange;
                 reverseTime = 0;
                 if (!(BrakeInput))
                 {
-                    rigidbody.AddForceAtPosition(-transform.forward * (float)80000 * throttle, forcePosition);
+                    rigidbody.AddForceAtPosition(-transform.forward * 80000 * throttle, forcePosition);
                 }
                 else 
                 {
@@ -1925,7 +1925,7 @@ private float TimeChange;
                     {
                         if (!(rigidbody.velocity.magnitude >= 20))
                         {
-                            rigidbody.AddForceAtPosition(-transform.forward * (float)80000 * throttle, forcePosition);
+                            rigidbody.AddForceAtPosition(-transform.forward * 80000 * throttle, forcePosition);
                         }
                     }
                 }
@@ -1935,7 +1935,7 @@ private float TimeChange;
                 reverseTime = 0;
                 if (!(rigidbody.velocity.magnitude >= 40))
                 {
-                    rigidbody.AddForceAtPosition(-transform.forward * (float)55000 * throttle, forcePosition);
+                    rigidbody.AddForceAtPosition(-transform.forward * 55000 * throttle, forcePosition);
                 }
             }
             // The idle creep nudges a stopped, unlocked car forward near the line (z above -50)
@@ -1946,11 +1946,11 @@ private float TimeChange;
                 {
                     if (!(transform.position.x <= 0) && !(TreeControl.TreeStageLeft))
                     {
-                        rigidbody.AddForceAtPosition(-transform.forward * (float)18500, forcePosition);
+                        rigidbody.AddForceAtPosition(-transform.forward * 18500, forcePosition);
                     }
                     else if (!(transform.position.x >= 0) && !(TreeControl.TreeStageRight))
                     {
-                        rigidbody.AddForceAtPosition(-transform.forward * (float)18500, forcePosition);
+                        rigidbody.AddForceAtPosition(-transform.forward * 18500, forcePosition);
                     }
                 }
             }
@@ -1959,25 +1959,25 @@ private float TimeChange;
             if ((BrakeInput) && !(throttle > 0) && !(rigidbody.velocity.z >= 0))
             {
                 forcePosition.y = 1.55f;
-                rigidbody.AddForceAtPosition(-transform.forward * (float)60000 * (1 + BrakePump / 5f) * Mathf.Clamp(-rigidbody.velocity.magnitude, -1, 1), forcePosition);
+                rigidbody.AddForceAtPosition(-transform.forward * 60000 * (1 + BrakePump / 5f) * Mathf.Clamp(-rigidbody.velocity.magnitude, -1, 1), forcePosition);
             }
             else if ((BrakeInput) && !(throttle > 0) && !(rigidbody.velocity.z <= 0))
             {
                 forcePosition.y = 1.85f;
-                rigidbody.AddForceAtPosition(-transform.forward * (float)(-48000) * Mathf.Clamp(-rigidbody.velocity.magnitude, -1, 1), forcePosition);
+                rigidbody.AddForceAtPosition(-transform.forward * -48000 * Mathf.Clamp(-rigidbody.velocity.magnitude, -1, 1), forcePosition);
             }
         }
         // The chute adds downforce and drag only above 50 units/s, and only to the car in the lane
         // whose chute flag is set.
         if (Vehicle.ChuteOutLeft && !(rigidbody.velocity.magnitude <= 50) && !(transform.position.x <= 0))
         {
-            rigidbody.AddForceAtPosition(-transform.up * (float)185000, forcePosition);
-            rigidbody.AddForceAtPosition(transform.forward * (float)185000, forcePosition);
+            rigidbody.AddForceAtPosition(-transform.up * 185000, forcePosition);
+            rigidbody.AddForceAtPosition(transform.forward * 185000, forcePosition);
         }
         else if (Vehicle.ChuteOutRight && !(rigidbody.velocity.magnitude <= 50) && !(transform.position.x >= 0))
         {
-            rigidbody.AddForceAtPosition(-transform.up * (float)185000, forcePosition);
-            rigidbody.AddForceAtPosition(transform.forward * (float)185000, forcePosition);
+            rigidbody.AddForceAtPosition(-transform.up * 185000, forcePosition);
+            rigidbody.AddForceAtPosition(transform.forward * 185000, forcePosition);
         }
         // The grounded flags are cleared at the end of every physics step. This frame's raycast
         // sets the rear-left one again.
@@ -1994,16 +1994,16 @@ private float TimeChange;
         {
             // The tire temperature gauge spans 130 to 300, the normal operating range. Values
             // above 300 pin it at full.
-            GUI.HorizontalSlider(new UnityEngine.Rect((float)(Screen.width / 2 - 290), (float)426, (float)103, (float)14), TireTemp, (float)130, (float)300);
+            GUI.HorizontalSlider(new UnityEngine.Rect(Screen.width / 2 - 290, 426, 103, 14), TireTemp, 130, 300);
         }
         // The waiting message covers the opponent label until the car is unlocked.
         if ((MemoryJS.LockedCar))
         {
-            GUI.Label(new UnityEngine.Rect((float)(Screen.width / 2 - 150), (float)400, (float)300, (float)50), "Waiting for Opponent...", "Message");
+            GUI.Label(new UnityEngine.Rect(Screen.width / 2 - 150, 400, 300, 50), "Waiting for Opponent...", "Message");
         }
         else 
         {
-            GUI.Label(new UnityEngine.Rect((float)(Screen.width / 2 - 150), (float)400, (float)300, (float)50), Opponent, "Message");
+            GUI.Label(new UnityEngine.Rect(Screen.width / 2 - 150, 400, 300, 50), Opponent, "Message");
         }
     }
 
