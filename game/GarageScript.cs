@@ -79,7 +79,7 @@ public partial class GarageScript:MonoBehaviour
 		GUI.Label(new Rect(Screen.width / 2 - 150, 240, 100, 25), "Name");
 		MemoryJS.UserHandle = GUI.TextField(new Rect(Screen.width / 2 - 50, 240, 200, 25), MemoryJS.UserHandle, MaxNameLength);
 		GUI.Label(new Rect(Screen.width / 2 - 150, 270, 100, 25), "Password");
-		SecurityCode = GUI.PasswordField(new Rect(Screen.width / 2 - 50, 270, 200, 25), SecurityCode, "*"[0]);
+		SecurityCode = GUI.PasswordField(new Rect(Screen.width / 2 - 50, 270, 200, 25), SecurityCode, '*');
 		if (!Registration)
 		{
 			if (GUI.Button(new Rect(Screen.width / 2 - 50, 310, 95, 30), "Login"))
@@ -115,10 +115,10 @@ public partial class GarageScript:MonoBehaviour
 	public virtual IEnumerator postWinStreak(object name, object streak)
 	{
 		var hash = Md5.Md5Sum("" + name + streak + secretKey);
-		string highscore_url = winStreakUrl + "name="
+		string winStreak_url = winStreakUrl + "name="
 		                       + WWW.EscapeURL(name as string) + "&streak=" + streak + "&hash=" + hash;
-		Debug.Log(highscore_url);
-		WWW hs_post = new WWW(highscore_url as string);
+		Debug.Log(winStreak_url);
+		WWW hs_post = new WWW(winStreak_url);
 		yield return hs_post;
 		if (!string.IsNullOrEmpty(hs_post.error))
 			print("There was an error posting the win streak: " + hs_post.error);
@@ -132,7 +132,7 @@ public partial class GarageScript:MonoBehaviour
 		string highscore_url = addScoreUrl + "name="
 		                       + WWW.EscapeURL(name as string) + "&rounds=" + RoundTotal + "&roundswon="
 		                       + RoundWins + "&Cash=" + Cash + "&VehicleID=" + VehicleID + "&ET=" + ET + "&MPH=" + MPH + "&hash=" + hash;
-		WWW hs_post = new WWW(highscore_url as string);
+		WWW hs_post = new WWW(highscore_url);
 		yield return hs_post;
 		if (!string.IsNullOrEmpty(hs_post.error))
 			print("There was an error posting the high score: " + hs_post.error);
@@ -141,23 +141,22 @@ public partial class GarageScript:MonoBehaviour
 
 	public virtual IEnumerator getScores(object name)
 	{
-		var _name = name;
-		string checkUsername_url = getScoreUrl + "name=" + WWW.EscapeURL(name as string);
-		WWW hs_get = new WWW(checkUsername_url);
+		string getScore_url = getScoreUrl + "name=" + WWW.EscapeURL(name as string);
+		WWW hs_get = new WWW(getScore_url);
 		yield return hs_get;
 		if (!string.IsNullOrEmpty(hs_get.error))
 		{
 			print("There was an error getting the scores: " + hs_get.error);
 			yield break;
 		}
-		var RawData = hs_get.text.Split(","[0]);
+		var RawData = hs_get.text.Split(',');
 		MemoryJS.RoundTotal = int.Parse(RawData[0]);
 		MemoryJS.RoundWins = int.Parse(RawData[1]);
 		MemoryJS.VehicleID = RawData[2];
 		MemoryJS.Cash = int.Parse(RawData[3]);
 		MemoryJS.ET = float.Parse(RawData[4]);
 		MemoryJS.MPH = int.Parse(RawData[5]);
-		RegistrationCode = RawData[6].ToString();
+		RegistrationCode = RawData[6];
 		if (RegistrationCode != "0000000000000000") PaidVersion = true;
 		RegisteredVersion = true;
 		if (RawData[2].Substring(0, 2) != "00")
@@ -211,14 +210,11 @@ public partial class GarageScript:MonoBehaviour
 	public virtual IEnumerator getUserData(object name, object password)
 	{
 		MessageNote = "Loading User Data";
-		var data = string.Empty;
-		var _name = name;
-		var _password = password;
-		var hash = Md5.Md5Sum("" + name + _password);
-		string getUserData_url = getUserDataUrl + "name=" + WWW.EscapeURL(_name as string) + "&hash=" + hash;
+		var hash = Md5.Md5Sum("" + name + password);
+		string getUserData_url = getUserDataUrl + "name=" + WWW.EscapeURL(name as string) + "&hash=" + hash;
 		WWW hs_get = new WWW(getUserData_url);
 		yield return hs_get;
-		data = hs_get.text;
+		var data = hs_get.text;
 		var resultsHash = Md5.Md5Sum(hash + "true");
 		if (!string.IsNullOrEmpty(hs_get.error))
 		{
@@ -248,9 +244,6 @@ public partial class GarageScript:MonoBehaviour
 
 	public virtual IEnumerator addUserData(object name, object email, object password)
 	{
-		var _name = name;
-		var _password = password;
-		var _email = email;
 		string checkUsername_url = checkUsernameUrl + "name=" + WWW.EscapeURL(name as string);
 		WWW hs_get = new WWW(checkUsername_url);
 		MessageNote = "Wait";
@@ -266,8 +259,8 @@ public partial class GarageScript:MonoBehaviour
 		else if (hs_get.text == "false")
 		{
 			var hash = Md5.Md5Sum(name + secretKey);
-			var checkEmail_url = checkEmailUrl + "email=" + WWW.EscapeURL("" + _email);
-			hs_get = new WWW(checkEmail_url as string);
+			var checkEmail_url = checkEmailUrl + "email=" + WWW.EscapeURL("" + email);
+			hs_get = new WWW(checkEmail_url);
 			yield return hs_get;
 			if (!string.IsNullOrEmpty(hs_get.error))
 			{
@@ -275,11 +268,10 @@ public partial class GarageScript:MonoBehaviour
 			}
 			else if (hs_get.text == "false" || hs_get.text == "true")
 			{
-				MessageNote = string.Empty;
 				MessageNote = "Wait...";
-				var addUserData_url = addUserDataUrl + "name=" + WWW.EscapeURL(_name as string) + "&password="
-				                      + WWW.EscapeURL("" + _password) + "&email=" + WWW.EscapeURL("" + _email) + "&hash=" + hash;
-				WWW hs_add = new WWW(addUserData_url as string);
+				var addUserData_url = addUserDataUrl + "name=" + WWW.EscapeURL(name as string) + "&password="
+				                      + WWW.EscapeURL("" + password) + "&email=" + WWW.EscapeURL("" + email) + "&hash=" + hash;
+				WWW hs_add = new WWW(addUserData_url);
 				yield return hs_add;
 				if (!string.IsNullOrEmpty(hs_add.error))
 				{
@@ -329,23 +321,21 @@ public partial class GarageScript:MonoBehaviour
 
 	public virtual bool VerifyEmailAddress(string address)
 	{
-		string[] s = null;
-		string[] _s;
-		s = address.Split('@');
-		bool flag;
-		if (s.Length == 2)
+		string[] addressParts = address.Split('@');
+		bool valid;
+		if (addressParts.Length == 2)
 		{
-			_s = s[1].Split("."[0]);
-			if (_s.Length >= 2)
-				flag = _s[_s.Length - 1].Length != 0 ? true : false;
+			string[] domainParts = addressParts[1].Split('.');
+			if (domainParts.Length >= 2)
+				valid = domainParts[domainParts.Length - 1].Length != 0;
 			else
-				flag = false;
+				valid = false;
 		}
 		else
 		{
-			flag = false;
+			valid = false;
 		}
 
-		return flag;
+		return valid;
 	}
 }

@@ -18,7 +18,7 @@ public partial class MouseOrbit : MonoBehaviour
 	private float distanceDamping;
 	private float x;
 	private float y;
-	private object position;
+	private Vector3 position;
 	private static Vector3 MouseMod;
 	private static float distance;
 	private static int MousePositionX;
@@ -88,14 +88,14 @@ public partial class MouseOrbit : MonoBehaviour
 		Quaternion quaternion = Quaternion.Euler(this.y, this.x, 0);
 		if (MouseOrbit.targetSelect == 0)
 		{
-			this.position = ((object)(quaternion * new Vector3(MouseOrbit.MouseMod.x, 0.6f + MouseOrbit.MouseMod.y, -MouseOrbit.distance) + this.target.position));
+			this.position = quaternion * new Vector3(MouseOrbit.MouseMod.x, 0.6f + MouseOrbit.MouseMod.y, -MouseOrbit.distance) + this.target.position;
 		}
 		else
 		{
-			this.position = ((object)(quaternion * new Vector3(MouseOrbit.MouseMod.x, 0.6f + MouseOrbit.MouseMod.y, -MouseOrbit.distance) + this.target2.position));
+			this.position = quaternion * new Vector3(MouseOrbit.MouseMod.x, 0.6f + MouseOrbit.MouseMod.y, -MouseOrbit.distance) + this.target2.position;
 		}
 		this.transform.rotation = quaternion;
-		this.transform.position = (Vector3)this.position;
+		this.transform.position = this.position;
 		// Stores this frame's cursor position so the next frame's zoom and pan work on the pixel
 		// change since now; it runs every frame, so a new drag starts from a small delta.
 		MouseOrbit.MousePositionX = (int)Input.mousePosition.x;
@@ -114,7 +114,7 @@ public partial class MouseOrbit : MonoBehaviour
 		}
 		return Mathf.Clamp(angle, min, max);
 	}
-	public new virtual void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [Serializable]
@@ -2017,12 +2016,9 @@ private float TimeChange;
                 // or surfaces tagged NoSparks.
                 if (!(rigidbody.velocity.magnitude >= 100) && contact.otherCollider.tag != "NoSparks" && contact.thisCollider.name != "WheelRearRight" && contact.thisCollider.name != "WheelRearLeft" && contact.thisCollider.name != "WheelFrontRight" && contact.thisCollider.name != "WheelFrontLeft")
                 {
-                    UnityEngine.Object spark = UnityEngine.Object.Instantiate(Resources.Load("Spark"), contact.point, Quaternion.identity);
-                    // The spark is parented to the car so that it moves with the car. The
-                    // duck-typed calls set the parent on the untyped instance.
-                    object sparkTransform = UnityRuntimeServices.GetProperty(spark, "transform");
-                    Boo.Lang.Runtime.RuntimeServices.SetProperty(sparkTransform, "parent", transform);
-                    UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {new UnityRuntimeServices.MemberValueTypeChange(spark, "transform", sparkTransform)});
+                    GameObject spark = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Spark"), contact.point, Quaternion.identity));
+                    // The spark is parented to the car so that it moves with the car.
+                    spark.transform.parent = transform;
                 }
             }
         }

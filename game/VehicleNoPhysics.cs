@@ -51,36 +51,36 @@ public class VehicleNoPhysics : UnityEngine.MonoBehaviour
 		;
 		wheelrearright = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Wheels/WheelR" + MemoryJS.WheelsIndex), transform.position, UnityEngine.Quaternion.identity)
 		;
-		UnityEngine.GameObject g, h;
+		UnityEngine.GameObject body, hood;
 		// Every part prefab name begins with the first two characters of BodyID, so BodyID must be
 		// at least two characters long. Each part is parented to this car so that it moves and is
 		// destroyed along with it.
-		g = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "Body"), transform.position, transform.rotation) as UnityEngine.GameObject
+		body = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "Body"), transform.position, transform.rotation) as UnityEngine.GameObject
 		;
-		g.transform.parent = transform;
-		h = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "Hood" + MemoryJS.HoodIndex), transform.position, transform.rotation) as UnityEngine.GameObject
+		body.transform.parent = transform;
+		hood = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "Hood" + MemoryJS.HoodIndex), transform.position, transform.rotation) as UnityEngine.GameObject
 		;
-		h.transform.parent = transform;
+		hood.transform.parent = transform;
 		// The wing, parachute and wheelie bars are only built when the player has chosen them.
 		if (MemoryJS.Wing)
 		{
-			UnityEngine.GameObject i;
-			i = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "Wing"), transform.position, transform.rotation) as UnityEngine.GameObject;
-			i.transform.parent = transform;
+			UnityEngine.GameObject wing;
+			wing = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "Wing"), transform.position, transform.rotation) as UnityEngine.GameObject;
+			wing.transform.parent = transform;
 		}
 		if (MemoryJS.Chute)
 		{
-			UnityEngine.GameObject j;
-			j = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "ChuteStatic"), transform.position, transform.rotation) as UnityEngine.GameObject
+			UnityEngine.GameObject chute;
+			chute = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "ChuteStatic"), transform.position, transform.rotation) as UnityEngine.GameObject
 			;
-			j.transform.parent = transform;
+			chute.transform.parent = transform;
 		}
 		if (MemoryJS.WheelieBars)
 		{
-			UnityEngine.GameObject k;
-			k = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "WheelieBars"), transform.position, transform.rotation) as UnityEngine.GameObject
+			UnityEngine.GameObject wheelieBars;
+			wheelieBars = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(MemoryJS.BodyID.Substring(0, 2) + "WheelieBars"), transform.position, transform.rotation) as UnityEngine.GameObject
 			;
-			k.transform.parent = transform;
+			wheelieBars.transform.parent = transform;
 		}
 	}
 	public virtual void Update()
