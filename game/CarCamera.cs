@@ -269,14 +269,12 @@ public class CarCamera : MonoBehaviour
 			}
 			else if(CameraView == 2)
 			{	
-				Vector3 emptyHeadingTest = target.root.rigidbody.velocity;
+				Vector3 targetVelocity = target.root.rigidbody.velocity;
 				// Speed is normalised against 70: at 35 the factor is 0.5, giving a 63.5 degree
 				// field of view; at 70 or above it stays at 72.
-				float speedFactor = Mathf.Clamp01(emptyHeadingTest.magnitude/70.0f);
+				float speedFactor = Mathf.Clamp01(targetVelocity.magnitude/70.0f);
 				
 				camera.fieldOfView = Mathf.Lerp(55, 72, speedFactor);// Dynamic FOV.
-				
-				var positionDampingNow = Mathf.Lerp(12.5f, 9.5f, speedFactor);
 				
 				currentVelocity = currentVelocity.normalized;
 				
@@ -285,8 +283,6 @@ public class CarCamera : MonoBehaviour
 				// the car and 2 units above the pivot height.
 				Vector3 cameraPos = targetPos - new Vector3(0,0,-11);
 				cameraPos.y = targetPos.y + 2.0f;
-				
-				Vector3 camDisplacement = cameraPos - targetPos;
 				
 				transform.position = cameraPos;
 				transform.LookAt(targetPos);

@@ -22,9 +22,6 @@ public class VehicleNoPhysics : UnityEngine.MonoBehaviour
 	private float RotationValueRearLeft;
 	private float RotationValueRearRight;
 	private UnityEngine.RaycastHit hit;
-	public VehicleNoPhysics()
-	{
-	}
 	/// <summary>
 	/// The wheel objects live outside this car's hierarchy, so they have to be destroyed by hand
 	/// here or they would stay in the scene.
