@@ -298,8 +298,8 @@ public class TreeControl : MonoBehaviour
                     else if (!(ReactionLeft <= 0.1f))
                         ReactionAdjust -= 0.1f;
                     // ReactionAdjust is shared by both lanes and is not reset until ResetStats.
-                    // The same amount is later taken off this lane's quarter-mile ET (at the QtrFinish beam),
-                    // so the reaction plus ET total stays unchanged.
+                    // The same amount is later taken off this lane's quarter-mile ET at the
+                    // QtrFinish beam, so the reaction plus ET total stays unchanged.
                     ReactionLeft += ReactionAdjust;
                 }
                 else
@@ -738,7 +738,8 @@ public class TreeControl : MonoBehaviour
                 ((CarCamera)Camera.main.GetComponent(typeof(CarCamera))).MPHRightEight = MPHRightEight;
             }
             // In the non-server branch the quarter-mile ET is taken locally only in testing. In
-            // networked modes clients receive ETLeft/ETRight from the server copy at the top of their mode.
+            // networked modes clients receive ETLeft/ETRight from the server copy at the top of
+            // their mode.
             if (MemoryJS.TreeType == "Testing")
             {
                 if (QtrFinishLeft.BeamTripped && ETLeft == 0)
